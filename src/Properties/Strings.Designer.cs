@@ -53,9 +53,9 @@ namespace SdsApi.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Die Verbindung zum SDS-Server konnte nicht hergestellt werden. Bitte versuchen Sie es erneut..
         /// </summary>
-        internal static string ApiException_AuthResources_404 {
+        internal static string ApiException_GetAuthResources_404 {
             get {
-                return ResourceManager.GetString("ApiException_AuthResources_404", resourceCulture);
+                return ResourceManager.GetString("ApiException_GetAuthResources_404", resourceCulture);
             }
         }
         
@@ -89,18 +89,18 @@ namespace SdsApi.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Der Datei-Upload konnte erst durch einen manuellen Download der Datei und einem manuellen Upload über das SDS-Nutzerportal mit aktivierter Datenraumverschlüsselung im Browser erfolgen..
         /// </summary>
-        internal static string ApiException_NewUploadAccount_409 {
+        internal static string ApiException_PostSharesUploads_409 {
             get {
-                return ResourceManager.GetString("ApiException_NewUploadAccount_409", resourceCulture);
+                return ResourceManager.GetString("ApiException_PostSharesUploads_409", resourceCulture);
             }
         }
         
         /// <summary>
         ///   Looks up a localized string similar to Der Ordner konnte nicht angelegt werden, da im übergeordneten Ordner bereits eine Datei oder ein Ordner mit dem angegebenen Namen vorhanden ist..
         /// </summary>
-        internal static string ApiException_NodesFolders_409 {
+        internal static string ApiException_PostNodesFolders_409 {
             get {
-                return ResourceManager.GetString("ApiException_NodesFolders_409", resourceCulture);
+                return ResourceManager.GetString("ApiException_PostNodesFolders_409", resourceCulture);
             }
         }
         
@@ -143,9 +143,9 @@ namespace SdsApi.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Die Abmeldung vom SDS-Server ist fehlgeschlagen. Bitte stellen Sie die Internetverbindung erneut her und versuchen Sie es erneut..
         /// </summary>
-        internal static string ApiException_UserLogout_404 {
+        internal static string ApiException_PostUserLogout_404 {
             get {
-                return ResourceManager.GetString("ApiException_UserLogout_404", resourceCulture);
+                return ResourceManager.GetString("ApiException_PostUserLogout_404", resourceCulture);
             }
         }
         

@@ -74,6 +74,169 @@ namespace SdsApi.Model.Response.Exception
 		}
 	}
 
+	//==== oauth/token ================================
+	public class ApiException_OAuth : ApiException
+	{
+		/// <summary>
+		/// Error response of the OAuth token endpoint, for a code or a refresh token.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0
+		}
+
+		/// <summary>
+		/// The OAuth 2.0 error body of the token endpoint, e.g. "invalid_grant".
+		/// </summary>
+		[JsonProperty("error")]
+		public string Error { get; set; }
+
+		[JsonProperty("error_description")]
+		public string ErrorDescription { get; set; }
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception OAuth
+
+	//==== api auth/resources ================================
+	public class ApiException_GetAuthResources : ApiException
+	{
+		/// <summary>
+		/// Error response of reading the auth resources; called before login.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetAuthResources
+
+	//==== api config/settings ================================
+	public class ApiException_GetConfigSettings : ApiException
+	{
+		/// <summary>
+		/// Error response of reading the configuration settings.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetConfigSettings
+
+	//==== api nodes ================================
+	public class ApiException_GetNodes : ApiException
+	{
+		/// <summary>
+		/// Error response of listing or searching nodes below a parent.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0,
+
+			NodeNotFound = -41000
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetNodes
+
+	//==== api nodes/{nodeId} ================================
+	public class ApiException_GetNodesNodeId : ApiException
+	{
+		/// <summary>
+		/// Error response of reading one node.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0,
+
+			NodeNotFound = -41000
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetNodesNodeId
+
 	//==== api nodes/files =================================
 	public class ApiException_PostNodesFilesUploads : ApiException
 	{
@@ -127,6 +290,36 @@ namespace SdsApi.Model.Response.Exception
 			}
 		}
 	}// Exception PostNodesFiles
+
+	//==== api nodes/files/uploads/{uploadId} ================================
+	public class ApiException_DeleteNodesFilesUploadsUploadId : ApiException
+	{
+		/// <summary>
+		/// Error response of cancelling an upload.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception DeleteNodesFilesUploadsUploadId
 
       //==== api nodes/files/uploads/{uploadId} =================================
 	public class ApiException_PostNodesFilesUploadsUploadId : ApiException
@@ -280,6 +473,139 @@ namespace SdsApi.Model.Response.Exception
 		}
 	}// Exception PostNodesNodeIdFavorite
 
+	//==== api nodes/{nodeId}/favorite ================================
+	public class ApiException_DeleteNodesNodeIdFavorite : ApiException
+	{
+		/// <summary>
+		/// Error response of removing the favourite mark of a node.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0,
+
+			NodeNotFound = -41000,
+			NodeIsNotSetAsFavorite = -41001
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception DeleteNodesNodeIdFavorite
+
+	//==== api nodes/rooms/{roomId}/keypair ================================
+	public class ApiException_GetNodesRoomsRoomIdKeyPair : ApiException
+	{
+		/// <summary>
+		/// Error response of reading the rescue key pair of a room.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0,
+
+			RoomNotFound = -40002,
+			RoomIsNotEncrypted = -40003,
+			NoDataRoomRescueKeyFound = -70021
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetNodesRoomsRoomIdKeyPair
+
+	//==== api nodes/files/missingfilekeys ================================
+	public class ApiException_GetNodesMissingFileKeys : ApiException
+	{
+		/// <summary>
+		/// Error response of listing the missing file keys.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0,
+
+			RoomNotFound = -40002,
+			FileIdMustBePositive = -80003
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetNodesMissingFileKeys
+
+	//==== api nodes/files/{fileId}/userfilekey ================================
+	public class ApiException_GetNodesFilesFileIdUserFileKey : ApiException
+	{
+		/// <summary>
+		/// Error response of reading the signed-in user's file key of a file.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0,
+
+			FileNotFound = -40751,
+			FileKeyNotFound = -40762
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetNodesFilesFileIdUserFileKey
+
 	//==== api shares/downloads =============================
 	public class ApiException_GetSharesDownloads : ApiException
 	{
@@ -368,6 +694,36 @@ namespace SdsApi.Model.Response.Exception
 		}
 	}// Exception PostSharesDownloads
 
+	//==== api shares/downloads/{shareId} ================================
+	public class ApiException_DeleteSharesDownloadsShareId : ApiException
+	{
+		/// <summary>
+		/// Error response of deleting a download share.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception DeleteSharesDownloadsShareId
+
 	/// <summary>
 	/// Error response of listing upload shares.
 	/// </summary>
@@ -421,11 +777,7 @@ namespace SdsApi.Model.Response.Exception
 			NotValidBooleanValue = -80005,
 			ExpirationDateIsInThePast = -80006,
 			MaximumAllowedLengthIsExceeded = -80007,
-			/// <summary>
-			/// Named differently from TheYearIsTooFarInTheFuture elsewhere, so it needs its own
-			/// resource key.
-			/// </summary>
-			YearIsTooFarInTheFuture = -80008,
+			TheYearIsTooFarInTheFuture = -80008,
 			NotValidEmailAddress = -80009,
 			SmsDisabled = -80030,
 			TargetRoomOrFolderNotFound = -40000,
@@ -484,6 +836,68 @@ namespace SdsApi.Model.Response.Exception
 			}
 		}
 	}// Exception GetUserAccount
+
+	//==== api user/account/keypair ================================
+	public class ApiException_GetUserAccountKeyPair : ApiException
+	{
+		/// <summary>
+		/// Error response of reading the user's key pair.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0,
+
+			TheUserDoesNotHaveAKeyPair = -70020
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetUserAccountKeyPair
+
+	//==== api user/account/customer/keypair ================================
+	public class ApiException_GetUserAccountCustomerKeyPair : ApiException
+	{
+		/// <summary>
+		/// Error response of reading the customer's key pair.
+		/// </summary>
+		[JsonConverter(typeof(StringEnumConverter))]
+		public enum ErrorCodes
+		{
+			NotProvided = 0
+		}
+
+		[JsonProperty("errorCode", NullValueHandling = NullValueHandling.Ignore)]
+		public ErrorCodes? ErrorCode = ErrorCodes.NotProvided;
+
+		[OnDeserialized]
+		internal void OnDeserializedMethod(StreamingContext context)
+		{
+			LocalizedMessage = Strings.ResourceManager.GetString(this.ErrorCode.GetType().Name + "_" + this.ErrorCode.ToString());
+			if (LocalizedMessage == null)
+			{
+				LocalizedMessage = Strings.ResourceManager.GetString(GetType().Name + "_" + StatusCode.ToString());
+				if (LocalizedMessage == null)
+				{
+					LocalizedMessage = string.Format(Strings.ApiException_StatusUnknown, StatusCode, this.ErrorCode.ToString());
+				}
+			}
+		}
+	}// Exception GetUserAccountCustomerKeyPair
 
 
 	//==== api userinfo/logout ================================= 
