@@ -440,7 +440,7 @@ namespace SdsApi
                         {
                             // Opens the authorise URL in the user's default browser. This blocks
                             // below until the browser hits the redirect URI.
-                            Process.Start(webAuthUri);
+                            Process.Start(new ProcessStartInfo(webAuthUri) { UseShellExecute = true });
 
                             var context = httpListener.GetContext();
                             CheckOAuthResult(context, stateId);
@@ -468,7 +468,7 @@ namespace SdsApi
                     // AsyncState.
                     System.Net.HttpListener responseListener = CreateOAuthRedirectListener();
 
-                    Process.Start(webAuthUri);
+                    Process.Start(new ProcessStartInfo(webAuthUri) { UseShellExecute = true });
 
                     responseListener.BeginGetContext(new AsyncCallback((result) =>
                     {
@@ -496,6 +496,69 @@ namespace SdsApi
                             callback.RequestCompleted(e);
                         }
                     }), responseListener);
+                    return null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sends a login with login and password to the SDS api and keeps the returned session
+        /// token for every later call.
+        /// </summary>
+        /// <seealso cref="SdsApi.Model.Response.ResponsePostAuthLogin" /> to get more informations about returned object.
+        /// <param name="request">RequestObject of type SdsApi.Model.Request.RequestPostAuthLogin</param>
+        /// <returns>A SdsApi.Model.Response.ResponsePostAuthLogin object.</returns>
+        /// <exception cref="SdsApi.Model.Response.Exception.ApiException_PostAuthLogin" />
+        public static ResponsePostAuthLogin PostAuthLogin(RequestPostAuthLogin request, String brandingID, String version, IApiCallback callback)
+        {
+            // Login with password, that means no OAuth token!
+            currentSdsAuthToken = null;
+            currentOAuthToken = null;
+            currentUserInfo = null;
+
+            using (WebClient client = CreateClient(false, true, brandingID, version))
+            {
+                if (callback == null)
+                {
+                    try
+                    {
+                        var result = client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
+                        currentSdsAuthToken = JsonConvert.DeserializeObject<ResponsePostAuthLogin>(result, jsonConvertSettings);
+                        currentConnectionStatus = ApiConnectionStatus.LoggedIn;
+                        return currentSdsAuthToken;
+                    }
+                    catch (WebException e)
+                    {
+                        currentConnectionStatus = ApiConnectionStatus.LoginFailed;
+                        throw CheckErrorResponse<ApiException_PostAuthLogin>(e);
+                    }
+                }
+                else
+                {
+                    client.UploadStringCompleted += delegate (Object s, UploadStringCompletedEventArgs e)
+                    {
+                        if (e.Error == null)
+                        {
+                            currentSdsAuthToken = JsonConvert.DeserializeObject<ResponsePostAuthLogin>(e.Result, jsonConvertSettings);
+                            currentConnectionStatus = ApiConnectionStatus.LoggedIn;
+                            callback.RequestCompleted(currentSdsAuthToken);
+                        }
+                        else
+                        {
+                            currentConnectionStatus = ApiConnectionStatus.LoginFailed;
+                            ApiException e1;
+                            try
+                            {
+                                e1 = CheckErrorResponse<ApiException_PostAuthLogin>((WebException)e.Error);
+                            }
+                            catch (ApiException exc)
+                            {
+                                e1 = exc;
+                            }
+                            callback.RequestCompleted(e1);
+                        }
+                    };
+                    client.UploadStringAsync(request.RequestUri, request.RequestMethod, request.SerializeMe());
                     return null;
                 }
             }
