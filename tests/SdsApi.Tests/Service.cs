@@ -1,8 +1,10 @@
+using SdsApi.Model;
 using SdsApi.Model.Request;
 using SdsApi.Model.Response;
 using StandIn;
 using System;
 using System.Collections.Concurrent;
+using System.Text;
 using Xunit;
 
 // ApiCallManager keeps its state in static fields: the tests run one at a time.
@@ -17,6 +19,8 @@ namespace SdsApi.Tests
     public static class Service
     {
         public static readonly string Address = "http://127.0.0.2";
+        /// <summary>The stand-in's two top-level rooms.</summary>
+        public const long PlainRoom = 1, EncryptedRoom = 2;
         private static readonly StandInServer server;
 
         static Service()
@@ -30,6 +34,22 @@ namespace SdsApi.Tests
         public static ResponsePostOAuthToken SignIn()
         {
             return ApiCallManager.PostAuthLogin(OAuth, null, null, "test", "1.0", null);
+        }
+
+        /// <summary>Signs in and creates a folder with a new name in the plain room.</summary>
+        public static ResponseNodesItem NewFolder()
+        {
+            SignIn();
+            return ApiCallManager.PostNodesFolders(new RequestPostNodesFolders(Address, PlainRoom, Guid.NewGuid().ToString("N")), OAuth, "test", "1.0", null);
+        }
+
+        /// <summary>Opens an upload, sends the content in one chunk and completes it.</summary>
+        public static ResponseNodesItem Upload(long parentId, string name, string content, FileKey fileKey = null)
+        {
+            string uploadId = ApiCallManager.PostNodesFilesUploads(new RequestPostNodesFilesUploads(Address, parentId, name, 1), OAuth, "test", "1.0", null).UploadId;
+            byte[] bytes = Encoding.UTF8.GetBytes(content);
+            ApiCallManager.PostNodesFilesUploadsUploadId(new RequestPostNodesFilesUploadsUploadsId(Address, uploadId, bytes, 0, bytes.Length, name), OAuth, "test", "1.0", null);
+            return ApiCallManager.PutNodesFilesUploadsUploadId(new RequestPutNodesFilesUploadsUploadId(Address, uploadId) { EncryptedFileKey = fileKey }, OAuth, "test", "1.0", null);
         }
     }
 
