@@ -5,6 +5,7 @@ using SdsApi.Properties;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Threading;
 using Xunit;
 using Status = SdsApi.ApiCallManager.ApiConnectionStatus;
 
@@ -36,6 +37,9 @@ namespace SdsApi.Tests
             Assert.Contains(results, r => r is ResponsePostOAuthToken);
             Assert.Equal("alice", results.OfType<ResponseGetUserAccount>().Single().Login);
             Assert.Equal(Status.LoggedIn, ApiCallManager.currentConnectionStatus);
+            // The library closes its redirect listener just after handing on the token; the next
+            // sign-in listens on the same address.
+            Thread.Sleep(200);
         }
 
         [Fact]
