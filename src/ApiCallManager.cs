@@ -461,6 +461,11 @@ namespace SdsApi
                         // CreateClient reach the caller unchanged.
                         throw CheckErrorResponse<ApiException_OAuth>(e);
                     }
+                    catch (ApiException)
+                    {
+                        currentConnectionStatus = ApiConnectionStatus.LoginFailed;
+                        throw;
+                    }
                 }
                 else
                 {
@@ -487,13 +492,29 @@ namespace SdsApi
                             // sent. With a callback, GetUserAccount also reports to the same
                             // callback.
                             callback.RequestCompleted(currentOAuthToken);
-
-                            responseListener.Close();
+                        }
+                        catch (WebException e)
+                        {
+                            currentConnectionStatus = ApiConnectionStatus.LoginFailed;
+                            ApiException e1;
+                            try
+                            {
+                                e1 = CheckErrorResponse<ApiException_OAuth>(e);
+                            }
+                            catch (ApiException exc)
+                            {
+                                e1 = exc;
+                            }
+                            callback.RequestCompleted(e1);
                         }
                         catch (ApiException e)
                         {
                             currentConnectionStatus = ApiConnectionStatus.LoginFailed;
                             callback.RequestCompleted(e);
+                        }
+                        finally
+                        {
+                            responseListener.Close();
                         }
                     }), responseListener);
                     return null;

@@ -43,13 +43,33 @@ namespace SdsApi.Tests
         }
 
         [Fact]
-        public void UnknownClientIdEndsInAnApiException()
+        public void UnknownClientIdEndsInAnApiExceptionAndLoginFailed()
         {
+            Service.SignIn();
             var wrongClient = new RequestLoginOAuth(Service.Address, "unknown-client", "secret");
 
             var e = Assert.Throws<ApiException>(() => ApiCallManager.PostAuthLogin(wrongClient, null, null, "test", "1.0", null));
             Assert.Equal("unauthorized_client", e.GetLocalizedMessage());
             Assert.Null(ApiCallManager.currentOAuthToken);
+            Assert.Equal(Status.LoginFailed, ApiCallManager.currentConnectionStatus);
+        }
+
+        [Fact]
+        public void CallbackSignInHandsOnAWrongClientIdOrSecretAndSignsInAfterwards()
+        {
+            var callback = new Callback();
+            ApiCallManager.PostAuthLogin(new RequestLoginOAuth(Service.Address, "unknown-client", "secret"), null, null, "test", "1.0", callback);
+            Assert.Equal("unauthorized_client", Assert.IsType<ApiException>(callback.Next()).GetLocalizedMessage());
+            Thread.Sleep(200);
+
+            ApiCallManager.PostAuthLogin(new RequestLoginOAuth(Service.Address, Service.OAuth.ClientId, "wrong-secret"), null, null, "test", "1.0", callback);
+            Assert.Equal("invalid_client", Assert.IsType<ApiException_OAuth>(callback.Next()).Error);
+            Assert.Equal(Status.LoginFailed, ApiCallManager.currentConnectionStatus);
+            Thread.Sleep(200);
+
+            ApiCallManager.PostAuthLogin(Service.OAuth, null, null, "test", "1.0", callback);
+            Assert.Contains(new[] { callback.Next(), callback.Next() }, r => r is ResponsePostOAuthToken);
+            Thread.Sleep(200);
         }
 
         [Fact]
