@@ -688,6 +688,7 @@ namespace SdsApi
                         {
                             if (e.Error == null)
                             {
+                                currentConnectionStatus = ApiConnectionStatus.LoggedIn;
                                 callback.RequestCompleted(JsonConvert.DeserializeObject<ResponseGetConfigSettings>(e.Result, jsonConvertSettings));
 
                             }
@@ -714,9 +715,6 @@ namespace SdsApi
                                             e1 = CheckErrorResponse<ApiException_GetConfigSettings>(refEx);
                                         }
                                     }
-                                    // Set only when the error was not a 401 or the refresh failed
-                                    // with a WebException.
-                                    currentConnectionStatus = ApiConnectionStatus.LoggedIn;
                                 }
                                 catch (ApiException apiEx)
                                 {

@@ -30,8 +30,14 @@ namespace SdsApi.Tests
         [Fact]
         public void ConfigSettingsAreReadSignedInAndAreNullWithoutAnyToken()
         {
-            Service.SignIn();
+            ResponsePostOAuthToken token = Service.SignIn();
             Assert.Contains(GetConfigSettings(new RequestGetConfigSettings(S), O, B, V, null).Items, i => i.Key == "system_name");
+            Assert.Throws<ApiException>(() => PostAuthLogin(new RequestLoginOAuth(S, "unknown-client", "secret"), null, null, B, V, null));
+            SetOAuthToken(token);
+            var callback = new Callback();
+            GetConfigSettings(new RequestGetConfigSettings(S), O, B, V, callback);
+            Assert.IsType<ResponseGetConfigSettings>(callback.Next());
+            Assert.Equal(ApiConnectionStatus.LoggedIn, currentConnectionStatus);
 
             PostUserLogout(new RequestPostUserLogout(S, false), B, V);
             Assert.Null(GetConfigSettings(new RequestGetConfigSettings(S), O, B, V, null));
