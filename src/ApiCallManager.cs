@@ -945,7 +945,11 @@ namespace SdsApi
                 {
                     client.UploadStringCompleted += delegate (Object s, UploadStringCompletedEventArgs e)
                     {
-                        if (e.Error != null)
+                        if (e.Error == null)
+                        {
+                            callback.RequestCompleted(null);
+                        }
+                        else
                         {
                             ApiException e1;
                             try
@@ -957,6 +961,7 @@ namespace SdsApi
                                     {
                                         RefreshOAuthToken(refreshRequest, currentOAuthToken.RefreshToken, null, brandingID, version, null);
                                         DeleteNodesNodeIdFavorite(request, refreshRequest, brandingID, version, null);
+                                        callback.RequestCompleted(null);
                                         return;
                                     }
                                     catch (WebException refEx)

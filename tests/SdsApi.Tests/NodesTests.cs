@@ -86,6 +86,12 @@ namespace SdsApi.Tests
             Assert.False(GetNodesNodeId(new RequestGetNodesNodeId(S, folder.Id), O, B, V, null).IsFavorite);
             var e = Assert.Throws<ApiException_DeleteNodesNodeIdFavorite>(() => DeleteNodesNodeIdFavorite(new RequestDeleteNodesNodeIdFavorite(S, folder.Id.ToString()), O, B, V, null));
             Assert.Equal(Strings.ErrorCodes_NodeIsNotSetAsFavorite, e.GetLocalizedMessage());
+
+            PostNodesNodeIdFavorite(new RequestPostNodesNodeIdFavorite(S, folder.Id.ToString()), O, B, V, null);
+            var callback = new Callback();
+            DeleteNodesNodeIdFavorite(new RequestDeleteNodesNodeIdFavorite(S, folder.Id.ToString()), O, B, V, callback);
+            Assert.Null(callback.Next());
+            Assert.False(GetNodesNodeId(new RequestGetNodesNodeId(S, folder.Id), O, B, V, null).IsFavorite);
         }
 
         [Fact]
