@@ -40,9 +40,9 @@ namespace SdsApi.Model.Request
 
             // set header for binary stream
             client.Headers.Add("Content-Type", "multipart/form-data; boundary=" + boundary);
-            // The chunk's range is reported against the total file size, for example "bytes
-            // 0-...", followed by fileSize.
-            client.Headers.Add("Content-Range", "bytes " + this.stillUploadedBytes + "-" + (this.stillUploadedBytes + this.chunk.Length) + "/" + this.fileSize);
+            // The chunk's range is reported against the total file size, with an inclusive end:
+            // 400 bytes at offset 0 of 1000 are "bytes 0-399/1000".
+            client.Headers.Add("Content-Range", "bytes " + this.stillUploadedBytes + "-" + (this.stillUploadedBytes + this.chunk.Length - 1) + "/" + this.fileSize);
 
             // Both the part header and the trailer use client.Encoding, so the file name is
             // encoded with that encoding.
