@@ -12,7 +12,7 @@ namespace SdsApi.Tests
         private const string Server = "http://127.0.0.2";
 
         [Fact]
-        public void SearchSendsAllWhenEmptyAndJoinsTheFavoriteFilter()
+        public void SearchSendsAllWhenEmptyAndJoinsTheFilters()
         {
             var uri = new RequestGetNodesSearch(Server, "", 5, -1, false, true, true, 20, 10).RequestUri;
             Assert.Equal("/api/v4/nodes/search", uri.AbsolutePath);
@@ -27,6 +27,8 @@ namespace SdsApi.Tests
             var favoritesOnly = HttpUtility.ParseQueryString(new RequestGetNodesSearch(Server, "report", 0, 0, false, false, true, 0, 1).RequestUri.Query);
             Assert.Equal("report", favoritesOnly["search_string"]);
             Assert.Equal("isFavorite:eq:true", favoritesOnly["filter"]);
+            var bothTypes = HttpUtility.ParseQueryString(new RequestGetNodesSearch(Server, "", 0, 0, true, true, false, 0, 1).RequestUri.Query);
+            Assert.Equal("type:eq:room:folder|type:eq:file", bothTypes["filter"]);
         }
 
         [Fact]

@@ -44,15 +44,20 @@ namespace SdsApi.Model.Request
 			queryParameterCollection["parent_id"] = parentNodeId.ToString();
 			queryParameterCollection["offset"] = offset.ToString();
 			queryParameterCollection["limit"] = limit.ToString();
-			// Filters are joined only where this code adds "|"; room/folder and file filters set
-			// together run on without a separator.
 			if (onlyRoomAndFolders)
 			{
 				queryParameterCollection["filter"] += "type:eq:room:folder";
 			}
 			if (onlyFiles)
 			{
-				queryParameterCollection["filter"] += "type:eq:file";
+				if (string.IsNullOrEmpty(queryParameterCollection["filter"]))
+				{
+					queryParameterCollection["filter"] += "type:eq:file";
+				}
+				else
+				{
+					queryParameterCollection["filter"] += "|type:eq:file";
+				}
 			}
 			if (onlyFavorites)
 			{
