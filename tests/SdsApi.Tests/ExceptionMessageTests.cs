@@ -31,6 +31,8 @@ namespace SdsApi.Tests
 
             var byStatus = JsonConvert.DeserializeObject<ApiException_PostAuthLogin>("{\"code\":401,\"errorCode\":-1}");
             Assert.Equal(Text("ApiException_PostAuthLogin_401"), byStatus.GetLocalizedMessage());
+            var adConfig = JsonConvert.DeserializeObject<ApiException_PostAuthLogin>("{\"code\":401,\"errorCode\":-90055}");
+            Assert.Equal(Text("ErrorCodes_InvalidADConfig"), adConfig.GetLocalizedMessage());
 
             var unknown = JsonConvert.DeserializeObject<ApiException_GetNodesNodeId>("{\"code\":500,\"errorCode\":-1}");
             Assert.Equal(string.Format(Text("ApiException_StatusUnknown"), 500, "-1"), unknown.GetLocalizedMessage());

@@ -34,12 +34,8 @@ namespace SdsApi.Model.Response.Exception
 			UserIsTemporarilyLocked = -10005,
 			CustomerIsLocked = -10007,
 			CouldNotCreateHomeRoot = -40010,
-			/// <summary>
-			/// Positive unlike the rest; kept exactly as the service sends it, since
-			/// deserialization matches by value.
-			/// </summary>
-			InvalidADConfig = 90055,
-			RadiusConnectionFailed = 90070,
+			InvalidADConfig = -90055,
+			RadiusConnectionFailed = -90070,
 		}
 
 		/// <summary>
