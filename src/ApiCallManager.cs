@@ -408,8 +408,9 @@ namespace SdsApi
             currentOAuthToken = null;
             currentUserInfo = null;
 
-            // 32 random bytes encoded as Base64 serve as the OAuth state value, checked again in
-            // CheckOAuthResult.
+            // 32 random bytes in URL-safe Base64 without padding (see Util) serve as the OAuth
+            // state value, so it goes into the authorise URL unescaped and comes back unchanged
+            // for the check in CheckOAuthResult.
             string stateId = Util.GenerateRandomBase64(32);
 
             String webAuthUri = String.Format(
