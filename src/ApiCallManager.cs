@@ -9,7 +9,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Timers;
 using System.Web;
@@ -52,12 +51,11 @@ namespace SdsApi
         /// true, the current token header. With authToken true and no token at all it sets
         /// NotLoggedIn and throws ApiException_MissingAuthToken before any request is sent.
         /// </summary>
-        private static WebClient CreateClient(bool authToken, bool forceContentTypeJson, String brandingID, String verison)
+        private static WebClient CreateClient(bool authToken, bool forceContentTypeJson, String brandingID, String version)
         {
             if (agent == null || agent.Length == 0)
             {
-                Version version = Assembly.GetExecutingAssembly().GetName().Version;
-                agent = String.Format("OAI|{0}|{1}|{2}|-", verison, Environment.OSVersion.ToString(), brandingID);
+                agent = String.Format("OAI|{0}|{1}|{2}|-", version, Environment.OSVersion.ToString(), brandingID);
             }
 
             // This setting is process-wide, so it affects every other ServicePointManager user in
