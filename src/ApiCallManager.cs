@@ -915,7 +915,7 @@ namespace SdsApi
                 {
                     try
                     {
-                        var result = client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
+                        client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
                     }
                     catch (WebException e)
                     {
@@ -1529,7 +1529,7 @@ namespace SdsApi
             {
                 try
                 {
-                    var result = client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
+                    client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
                 }
                 catch (WebException e)
                 {
@@ -1723,7 +1723,7 @@ namespace SdsApi
             {
                 try
                 {
-                    var result = client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
+                    client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
                 }
                 catch (WebException e)
                 {
@@ -1997,7 +1997,7 @@ namespace SdsApi
             {
                 try
                 {
-                    var result = client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
+                    client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
                 }
                 catch (WebException e)
                 {
@@ -2209,7 +2209,7 @@ namespace SdsApi
                         currentSdsAuthToken = null;
                         currentUserInfo = null;
 
-                        var result = client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
+                        client.UploadString(request.RequestUri, request.RequestMethod, request.SerializeMe());
                         return true;
                     }
                     catch (WebException)
