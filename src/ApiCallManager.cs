@@ -117,7 +117,7 @@ namespace SdsApi
                 {
                     currentConnectionStatus = ApiConnectionStatus.NotLoggedIn;
                     ApiException e = new ApiException(Strings.ApiExceptionConnectionFailure);
-                    e.StatusCode = 404;
+                    e.StatusCode = (int)HttpStatusCode.NotFound;
                     throw e;
                 }
                     
@@ -160,7 +160,7 @@ namespace SdsApi
 
                 // A 401 from the token endpoint means the refresh token is no longer accepted, so
                 // both tokens are dropped and the status becomes NotLoggedIn.
-                if (statuscode == 401 && isRefreshTokenCall)
+                if (statuscode == (int)HttpStatusCode.Unauthorized && isRefreshTokenCall)
                 {
                     InvalidateAuthToken();
                 }
