@@ -8,13 +8,13 @@ namespace SdsApi.Model.Request
 		#region Implementation...
 
 		/// <summary>
-		/// Appends the id as "/" + id; the parameter named nodeId fills the share id.
+		/// Appends the share id as "/" + id.
 		/// </summary>
-		public RequestDeleteSharesDownloadsShareId(string serverAddress, long nodeId) : base(
+		public RequestDeleteSharesDownloadsShareId(string serverAddress, long shareId) : base(
 
 			new Uri(serverAddress + ApiPathConfig.api_prefix +
 				ApiPathConfig.api_shares_downloads_shareid_delete + "/" +
-				nodeId
+				shareId
 			), "DELETE")
 		{ }
 
