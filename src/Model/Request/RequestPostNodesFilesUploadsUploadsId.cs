@@ -15,15 +15,15 @@ namespace SdsApi.Model.Request
         /// This is the byte offset of this chunk within the whole file, and it feeds the
         /// Content-Range header.
         /// </summary>
-        private long stillUploadedBytes;
+        private long alreadyUploadedBytes;
         private long fileSize;
         private string fileName;
 
-        public RequestPostNodesFilesUploadsUploadsId(string serverAddress, string uploadId, byte[] chunk, long stillUploadedBytes, long fileSize, string fileName)
+        public RequestPostNodesFilesUploadsUploadsId(string serverAddress, string uploadId, byte[] chunk, long alreadyUploadedBytes, long fileSize, string fileName)
             : base(new Uri(serverAddress + ApiPathConfig.api_prefix +  ApiPathConfig.api_nodes_files_uploads_uploadid_post + "/" + uploadId), "POST")
         {
             this.chunk = chunk;
-            this.stillUploadedBytes = stillUploadedBytes;
+            this.alreadyUploadedBytes = alreadyUploadedBytes;
             this.fileSize = fileSize;
             this.fileName = fileName;
         }
@@ -42,7 +42,7 @@ namespace SdsApi.Model.Request
             client.Headers.Add("Content-Type", "multipart/form-data; boundary=" + boundary);
             // The chunk's range is reported against the total file size, with an inclusive end:
             // 400 bytes at offset 0 of 1000 are "bytes 0-399/1000".
-            client.Headers.Add("Content-Range", "bytes " + this.stillUploadedBytes + "-" + (this.stillUploadedBytes + this.chunk.Length - 1) + "/" + this.fileSize);
+            client.Headers.Add("Content-Range", "bytes " + this.alreadyUploadedBytes + "-" + (this.alreadyUploadedBytes + this.chunk.Length - 1) + "/" + this.fileSize);
 
             // Both the part header and the trailer use client.Encoding, so the file name is
             // encoded with that encoding.
