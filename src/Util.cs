@@ -8,16 +8,16 @@ namespace SdsApi
         /// <summary>
         /// Generates a url compatible random base 64 string.
         /// </summary>
-        /// <param name="length">Lenth of the final string.</param>
+        /// <param name="byteCount">Number of random bytes to encode.</param>
         /// <returns></returns>
-        internal static String GenerateRandomBase64(Int32 length)
+        internal static String GenerateRandomBase64(Int32 byteCount)
         {
-            // The result is longer than length: every 3 bytes become 4 characters and padding is
+            // The result is longer than byteCount: every 3 bytes become 4 characters and padding is
             // dropped, so 16 bytes give 22 characters.
             var rng = new RNGCryptoServiceProvider();
-            byte[] randomStringArray = new byte[length];
-            rng.GetBytes(randomStringArray);
-            return EncodeByteArrayToUrlEncodedBase64(randomStringArray);
+            byte[] randomBytes = new byte[byteCount];
+            rng.GetBytes(randomBytes);
+            return EncodeByteArrayToUrlEncodedBase64(randomBytes);
         }
 
         /// <summary>
