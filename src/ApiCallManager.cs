@@ -623,18 +623,16 @@ namespace SdsApi
                         }
                         else
                         {
+                            ApiException e1;
+                            try
                             {
-                                ApiException e1;
-                                try
-                                {
-                                    e1 = CheckErrorResponse<ApiException_GetAuthResources>((WebException)e.Error);
-                                }
-                                catch (ApiException exc)
-                                {
-                                    e1 = exc;
-                                }
-                                callback.RequestCompleted(e1);
+                                e1 = CheckErrorResponse<ApiException_GetAuthResources>((WebException)e.Error);
                             }
+                            catch (ApiException exc)
+                            {
+                                e1 = exc;
+                            }
+                            callback.RequestCompleted(e1);
                         }
                     };
                     client.DownloadStringAsync(request.RequestUri);
